@@ -1,0 +1,19 @@
+using System.Runtime.CompilerServices;
+using System.Resources;
+using Microsoft.Win32;
+using System;
+using System.Drawing.Imaging;
+using System.Reflection.Emit;
+namespace App.Collections
+{
+	[Metadata("Doe, Jane")]
+	public sealed class BindErrorException : Exception
+	{
+		/// <summary>
+		/// Message text comes from the localized resource entry 879.
+		/// </summary>
+		public BindErrorException() : base((ResourceStrings.ReadString(879)))
+		{
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace App
+{
+    public delegate void ChangeHandler<TSender, TEventArgs>(
+        TSender sender,
+        TEventArgs e
+        );
+}

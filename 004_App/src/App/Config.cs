@@ -1,0 +1,7 @@
+namespace App
+{
+    public static class Config
+    {
+        public const int Duration = 786;
+    }
+}

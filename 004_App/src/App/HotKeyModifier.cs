@@ -1,0 +1,8 @@
+namespace App
+{
+    public enum HotKeyModifier
+    {
+        Alt = 1,
+        Control = 2,
+    }
+}

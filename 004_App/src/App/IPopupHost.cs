@@ -1,0 +1,7 @@
+namespace App
+{
+    public interface IPopupHost
+    {
+        Common.NotificationCenter.NotificationsPopupContainer PopupContainer { get; }
+    }
+}

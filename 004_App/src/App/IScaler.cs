@@ -1,0 +1,7 @@
+namespace App
+{
+    public interface IScaler
+    {
+        double Scale(double value);
+    }
+}

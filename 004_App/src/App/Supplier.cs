@@ -1,0 +1,4 @@
+namespace App
+{
+    public delegate TResult Supplier<TResult>();
+}

@@ -1,0 +1,8 @@
+namespace App
+{
+    public enum Toggle
+    {
+        Off = 0,
+        On = 1,
+    }
+}

@@ -1,0 +1,4 @@
+namespace App
+{
+    public delegate TResult Transform<TResult, TArg>(TArg arg);
+}

@@ -150,7 +150,7 @@ namespace App.Collections
                         switch (pixelFormat)
                         {
                             case PixelFormat.Format1bppIndexed:
-                                byte pBits = (byte)(128 >> ((x - 1) & 7));
+                                byte pBits = (byte)(128 >> (x & 7));
                                 if (colorIndex == 1)
                                 {
                                     *pDstCurrent |= pBits;
@@ -160,7 +160,7 @@ namespace App.Collections
                                     *pDstCurrent &= (byte)(pBits ^ 255u);
                                 }
 
-                                pDstCurrent += x % 8 == 0 ? x == 0 ? 0 : 1 : 0;
+                                pDstCurrent += (x & 7) == 7 ? 1 : 0;
                                 break;
                             case PixelFormat.Format4bppIndexed:
                                 *pDstCurrent |= (byte)(colorIndex << ((x - 1 & 1) << 2));
@@ -176,7 +176,7 @@ namespace App.Collections
                         // the chosen palette colour, so it can compute the error against the
                         // original pixel.
                         if (ditherer != null)
-                            ditherer.ApplyDithering(pSrcCurrent, x, y, srcBPP, orgOffset, width, height, quantPalette.Entries[colorIndex]);
+                            ditherer.FillPixels(pSrcCurrent, x, y, srcBPP, width, height, orgOffset, quantPalette.Entries[colorIndex]);
                     }
                 }
 

@@ -107,9 +107,9 @@ namespace App.Interop
             // The weights sum to 0.99, so white gives 0.99 and never quite reaches full colour.
             // With 255 that is 252.45, truncated to 252.
             var luminance = (0.21 * red + 0.71 * green + 0.07 * blue) / 255.0;
-            red = (byte)(luminance * ColorGreenReader.Call(ref color));
-            green = (byte)(luminance * InstanceHolder092.Call(ref color));
-            blue = (byte)(luminance * SingletonHolder682.Call(ref color));
+            red = (byte)(luminance * ColorGreenReader.Invoke(ref color));
+            green = (byte)(luminance * InstanceHolder092.Invoke(ref color));
+            blue = (byte)(luminance * SingletonHolder682.Invoke(ref color));
         }
 
         /// <summary>

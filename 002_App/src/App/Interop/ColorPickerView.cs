@@ -1,3 +1,4 @@
+using App.Collections;
 using FolderColorPicker;
 using System;
 using System.Drawing;
@@ -15,9 +16,9 @@ namespace App.Interop
 		/// Changes to this property push the new color into the display image through
 		/// OnAssociatedColorDataChanged; setting null clears the blend to the default empty color.
 		/// </summary>
-		public static readonly DependencyProperty AssociatedColorDataProperty = DependencyProperty.Register(Strings.GetString(1736), typeof(ColorData), typeof(ColorPickerView), new PropertyMetadata(null, OnAssociatedColorDataChanged));
+		public static readonly DependencyProperty AssociatedColorDataProperty = DependencyProperty.Register(ResourceStrings.ReadString(1736), typeof(ColorData), typeof(ColorPickerView), new PropertyMetadata(null, OnAssociatedColorDataChanged));
 
-		public static readonly DependencyProperty OriginalFolderIconBitmapProperty = DependencyProperty.Register(Strings.GetString(1304), typeof(Bitmap), typeof(ColorPickerView), new PropertyMetadata(null));
+		public static readonly DependencyProperty OriginalFolderIconBitmapProperty = DependencyProperty.Register(ResourceStrings.ReadString(1304), typeof(Bitmap), typeof(ColorPickerView), new PropertyMetadata(null));
 
 		public ColorData AssociatedColorData
 		{
@@ -52,7 +53,7 @@ namespace App.Interop
 			InitializeComponent();
 			// The summary text is bound to a path on this control itself, so the source is set to
 			// this instance rather than to the inherited data context.
-			Binding binding = new Binding(Strings.GetString(1687));
+			Binding binding = new Binding(ResourceStrings.ReadString(1687));
 			binding.Source = this;
 			BindingOperations.SetBinding(SummaryText, TextBlock.TextProperty, binding);
 		}
@@ -61,7 +62,7 @@ namespace App.Interop
 		{
 			// A null ColorData falls back to default(Color), so clearing the data also clears the
 			// tint.
-			Display.BlendColor = (newValue != null) ? newValue.Color : default(Color);
+			Display.BlendColor = (newValue != null) ? newValue.AssignedColor : default(Color);
 		}
 
 		/// <summary>
@@ -85,7 +86,7 @@ namespace App.Interop
 			// fades from the current opacity instead of jumping.
 			Storyboard storyboard = new Storyboard();
 			DoubleAnimation doubleAnimation = new DoubleAnimation(1.0, new Duration(TimeSpan.FromMilliseconds(200.0)));
-			Storyboard.SetTargetProperty(doubleAnimation, new PropertyPath(Strings.GetString(1515), new object[0]));
+			Storyboard.SetTargetProperty(doubleAnimation, new PropertyPath(ResourceStrings.ReadString(1515), new object[0]));
 			storyboard.Children.Add(doubleAnimation);
 			RemoveBtn.BeginStoryboard(storyboard);
 		}
@@ -94,7 +95,7 @@ namespace App.Interop
 		{
 			Storyboard storyboard = new Storyboard();
 			DoubleAnimation doubleAnimation = new DoubleAnimation(0.0, new Duration(TimeSpan.FromMilliseconds(200.0)));
-			Storyboard.SetTargetProperty(doubleAnimation, new PropertyPath(Strings.GetString(1515), new object[0]));
+			Storyboard.SetTargetProperty(doubleAnimation, new PropertyPath(ResourceStrings.ReadString(1515), new object[0]));
 			storyboard.Children.Add(doubleAnimation);
 			RemoveBtn.BeginStoryboard(storyboard);
 		}

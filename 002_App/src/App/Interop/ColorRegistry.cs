@@ -1,4 +1,5 @@
 using System;
+using App.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Drawing;
@@ -27,7 +28,7 @@ namespace App.Interop
                 try {
                     while (enumerator.MoveNext()) {
                         item = enumerator.Current;
-                        writer.WriteLine(Strings.GetString(747), item.Name, ColorToString(item.AssignedColor));
+                        writer.WriteLine(ResourceStrings.ReadString(747), item.Name, ColorToString(item.AssignedColor));
                     }
                 }
                 finally {
@@ -48,7 +49,7 @@ namespace App.Interop
         /// saved file round-trips to the same values.
         /// </summary>
         private string ColorToString(System.Drawing.Color color) {
-            return string.Format(Strings.GetString(762), ColorGreenReader.Invoke(ref color), InstanceHolder092.Invoke(ref color), SingletonHolder682.Invoke(ref color));
+            return string.Format(ResourceStrings.ReadString(762), ColorGreenReader.Invoke(ref color), InstanceHolder092.Invoke(ref color), SingletonHolder682.Invoke(ref color));
         }
         /// <summary>
         /// Entries are appended to what is already in the registry, so loading twice duplicates
@@ -108,7 +109,7 @@ namespace App.Interop
             // Three parts are required, for example "10:20:30". Each part must be a whole number
             // from 0 to 255, or byte.Parse throws.
             if (parts.Length != 3) {
-                throw SingletonHolder08.Invoke(Strings.GetString(785));
+                throw SingletonHolder08.Invoke(ResourceStrings.ReadString(785));
             }
             first = byte.Parse(parts[0]);
             second = byte.Parse(parts[1]);

@@ -1,4 +1,5 @@
 using System;
+using App.Collections;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -46,64 +47,64 @@ namespace App.Interop
 
             CreateAppDataFolder();
 
-            handler.FolderPath = Path.Combine(appDataFolder, Strings.GetString(444));
+            handler.FolderPath = Path.Combine(appDataFolder, ResourceStrings.ReadString(444));
 
             if (!ColorRegistry.Instance.LoadColors(handler.FolderPath))
             {
                 var registry1 = ColorRegistry.Instance;
 
                 var colorData1 = new ColorData();
-                colorData1.Name = Strings.GetString(465);
-                colorData1.Color = System.Drawing.Color.Red;
+                colorData1.Name = ResourceStrings.ReadString(465);
+                colorData1.AssignedColor = System.Drawing.Color.Red;
                 registry1.Add(colorData1);
 
                 var registry2 = ColorRegistry.Instance;
 
                 var colorData2 = new ColorData();
-                colorData2.Name = Strings.GetString(478);
-                colorData2.Color = System.Drawing.Color.Orange;
+                colorData2.Name = ResourceStrings.ReadString(478);
+                colorData2.AssignedColor = System.Drawing.Color.Orange;
                 registry2.Add(colorData2);
 
                 var registry3 = ColorRegistry.Instance;
 
                 var colorData3 = new ColorData();
-                colorData3.Name = Strings.GetString(497);
-                colorData3.Color = System.Drawing.Color.Yellow;
+                colorData3.Name = ResourceStrings.ReadString(497);
+                colorData3.AssignedColor = System.Drawing.Color.Yellow;
                 registry3.Add(colorData3);
 
                 var registry4 = ColorRegistry.Instance;
 
                 var colorData4 = new ColorData();
-                colorData4.Name = Strings.GetString(504);
-                colorData4.Color = System.Drawing.Color.Green;
+                colorData4.Name = ResourceStrings.ReadString(504);
+                colorData4.AssignedColor = System.Drawing.Color.Green;
                 registry4.Add(colorData4);
 
                 var registry5 = ColorRegistry.Instance;
 
                 var colorData5 = new ColorData();
-                colorData5.Name = Strings.GetString(513);
-                colorData5.Color = System.Drawing.Color.Blue;
+                colorData5.Name = ResourceStrings.ReadString(513);
+                colorData5.AssignedColor = System.Drawing.Color.Blue;
                 registry5.Add(colorData5);
 
                 var registry6 = ColorRegistry.Instance;
 
                 var colorData6 = new ColorData();
-                colorData6.Name = Strings.GetString(526);
-                colorData6.Color = System.Drawing.Color.Purple;
+                colorData6.Name = ResourceStrings.ReadString(526);
+                colorData6.AssignedColor = System.Drawing.Color.Purple;
                 registry6.Add(colorData6);
 
                 var registry7 = ColorRegistry.Instance;
 
                 var colorData7 = new ColorData();
-                colorData7.Name = Strings.GetString(539);
-                colorData7.Color = System.Drawing.Color.Pink;
+                colorData7.Name = ResourceStrings.ReadString(539);
+                colorData7.AssignedColor = System.Drawing.Color.Pink;
                 registry7.Add(colorData7);
 
                 var registry8 = ColorRegistry.Instance;
 
                 var colorData8 = new ColorData();
-                colorData8.Name = Strings.GetString(560);
-                colorData8.Color = System.Drawing.Color.Gray;
+                colorData8.Name = ResourceStrings.ReadString(560);
+                colorData8.AssignedColor = System.Drawing.Color.Gray;
                 registry8.Add(colorData8);
 
                 ColorRegistry.Instance.SaveColors(handler.FolderPath);
@@ -116,12 +117,12 @@ namespace App.Interop
             {
                 string arg = args[i];
 
-                if (arg.StartsWith(Strings.GetString(581)) && !HasColor)
+                if (arg.StartsWith(ResourceStrings.ReadString(581)) && !HasColor)
                 {
                     string value = arg.Substring(3);
                     string colorName = value.Trim(new[] { '"' });
 
-                    if (colorName == Strings.GetString(588))
+                    if (colorName == ResourceStrings.ReadString(588))
                     {
                         HasColor = true;
                         Color = System.Drawing.Color.Empty;
@@ -129,7 +130,7 @@ namespace App.Interop
                     else if (ColorRegistry.Instance.ContainsName(colorName))
                     {
                         HasColor = true;
-                        Color = ColorRegistry.Instance[colorName].Color;
+                        Color = ColorRegistry.Instance[colorName].AssignedColor;
                     }
                 }
                 else if (Directory.Exists(arg))
@@ -149,7 +150,7 @@ namespace App.Interop
                 Current.Shutdown();
             }
 
-            StartupUri = new Uri(Strings.GetString(591), UriKind.Relative);
+            StartupUri = new Uri(ResourceStrings.ReadString(591), UriKind.Relative);
         }
 
         private bool HasFullAccess(string path)
@@ -198,8 +199,8 @@ namespace App.Interop
         {
             if (!IsAdministrator())
             {
-                var startInfo = new ProcessStartInfo(Assembly.GetEntryAssembly().Location, string.Concat(Strings.GetString(622), string.Join(Strings.GetString(625), e.Args), Strings.GetString(622)));
-                startInfo.Verb = Strings.GetString(632);
+                var startInfo = new ProcessStartInfo(Assembly.GetEntryAssembly().Location, string.Concat(ResourceStrings.ReadString(622), string.Join(ResourceStrings.ReadString(625), e.Args), ResourceStrings.ReadString(622)));
+                startInfo.Verb = ResourceStrings.ReadString(632);
                 var info = startInfo;
                 try { Process.Start(info); } catch { }
             }
@@ -218,7 +219,7 @@ namespace App.Interop
         {
             appDataFolder = Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
-                Strings.GetString(643));
+                ResourceStrings.ReadString(643));
 
             if (!Directory.Exists(appDataFolder))
             {
@@ -232,7 +233,7 @@ namespace App.Interop
         {
             if (_contentLoaded) { return; }
             _contentLoaded = true;
-            var resourceLocater = new Uri(Strings.GetString(672), UriKind.Relative);
+            var resourceLocater = new Uri(ResourceStrings.ReadString(672), UriKind.Relative);
             LoadComponent(this, resourceLocater);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using App.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using FolderColorPicker;
@@ -21,8 +22,8 @@ namespace App.Interop
 
             var darkColor = new ColorData
             {
-                Name = Strings.GetString(946),
-                Color = Color.Black
+                Name = ResourceStrings.ReadString(946),
+                AssignedColor = Color.Black
             };
             darkDefaults.Add(darkColor);
 
@@ -30,8 +31,8 @@ namespace App.Interop
 
             var lightColor = new ColorData
             {
-                Name = Strings.GetString(957),
-                Color = Color.White
+                Name = ResourceStrings.ReadString(957),
+                AssignedColor = Color.White
             };
             lightDefaults.Add(lightColor);
 
@@ -46,7 +47,7 @@ namespace App.Interop
                 var color = new ColorData
                 {
                     Name = colorInfo.Name,
-                    Color = value
+                    AssignedColor = value
                 };
 
                 // Names containing either modifier word are kept out, as are colours equal to a
@@ -69,7 +70,7 @@ namespace App.Interop
         {
             var colorData = new ColorData();
             colorData.Name = "";
-            colorData.Color = color;
+            colorData.AssignedColor = color;
             return GetColorName(colorData);
         }
 
@@ -90,21 +91,21 @@ namespace App.Interop
             // Signed sum of channel differences, nearest minus target. For nearest (100,100,100)
             // and target (120,120,120) it is -60, below MinDelta, so the name gets the 889 prefix;
             // for target (80,80,80) it is +60 and gets 900. Within ±30 the bare name is returned.
-            var delta = nearest.Color.Color.R - color.Color.R +
-                        nearest.Color.Color.G - color.Color.G +
-                        nearest.Color.Color.B - color.Color.B;
+            var delta = nearest.Color.AssignedColor.R - color.AssignedColor.R +
+                        nearest.Color.AssignedColor.G - color.AssignedColor.G +
+                        nearest.Color.AssignedColor.B - color.AssignedColor.B;
 
             if (delta < MinDelta)
             {
-                return string.Format(Strings.GetString(874),
-                    Strings.GetString(889),
+                return string.Format(ResourceStrings.ReadString(874),
+                    ResourceStrings.ReadString(889),
                     nearest.Color.Name);
             }
 
             if (delta > MaxDelta)
             {
-                return string.Format(Strings.GetString(874),
-                    Strings.GetString(900),
+                return string.Format(ResourceStrings.ReadString(874),
+                    ResourceStrings.ReadString(900),
                     nearest.Color.Name);
             }
 
@@ -117,7 +118,7 @@ namespace App.Interop
             // the placeholder.
             if (_namedColors.Count == 0)
             {
-                throw new Exception(Strings.GetString(909));
+                throw new Exception(ResourceStrings.ReadString(909));
             }
 
             var minDistance = MaxDistance + 1.0;
@@ -125,8 +126,8 @@ namespace App.Interop
             // every distance is below the start value.
             var nearestColor = new ColorData
             {
-                Name = Strings.GetString(946),
-                Color = Color.Black
+                Name = ResourceStrings.ReadString(946),
+                AssignedColor = Color.Black
             };
 
             foreach (var candidate in _namedColors)
@@ -150,9 +151,9 @@ namespace App.Interop
 
         private static double GetDistance(ColorData first, ColorData second)
         {
-            return Math.Sqrt(Square(second.Color.R - first.Color.R) +
-                             Square(second.Color.G - first.Color.G) +
-                             Square(second.Color.B - first.Color.B));
+            return Math.Sqrt(Square(second.AssignedColor.R - first.AssignedColor.R) +
+                             Square(second.AssignedColor.G - first.AssignedColor.G) +
+                             Square(second.AssignedColor.B - first.AssignedColor.B));
         }
 
         public bool ContainsColor(ColorData target)
@@ -165,8 +166,8 @@ namespace App.Interop
             return false;
         }
 
-        public bool IsAllowedName(string name) => name.Contains(Strings.GetString(889)) ||
-                     name.Contains(Strings.GetString(900));
+        public bool IsAllowedName(string name) => name.Contains(ResourceStrings.ReadString(889)) ||
+                     name.Contains(ResourceStrings.ReadString(900));
 
         private struct NearestMatch
         {

@@ -171,14 +171,14 @@ namespace App.Interop
                             if (!(colorsPanel.Children[i] is ColorPickerView child))
                                 continue;
 
-                            if (child.ColorData != removedData)
+                            if (child.AssociatedColorData != removedData)
                                 continue;
 
                             // Clearing the binding and unsubscribing releases each thumbnail's
                             // references to this control before it leaves the panel.
                             child.ClearValue(ColorPickerView.OriginalFolderIconBitmapProperty);
-                            child.RemoveHandled -= Child_RemoveHandled;
-                            child.ColorizingInvoked -= Child_ColorizingInvoked;
+                            child.RemoveInvoked -= Child_RemoveHandled;
+                            child.DoubleClick -= Child_ColorizingInvoked;
                             colorsPanel.Children.RemoveAt(i);
                         }
                     }
@@ -193,7 +193,7 @@ namespace App.Interop
                             continue;
 
                         child.ClearValue(ColorPickerView.OriginalFolderIconBitmapProperty);
-                        child.RemoveHandled -= Child_RemoveHandled;
+                        child.RemoveInvoked -= Child_RemoveHandled;
                         colorsPanel.Children.RemoveAt(i);
                     }
 
@@ -208,11 +208,11 @@ namespace App.Interop
         private ColorPickerView CreateThumbnail(FolderColorPicker.ColorData colorData)
         {
             var thumbnail = new ColorPickerView {
-				ColorData = colorData
+				AssociatedColorData = colorData
 			};
 
-			thumbnail.RemoveHandled += Child_RemoveHandled;
-			thumbnail.ColorizingInvoked += Child_ColorizingInvoked;
+			thumbnail.RemoveInvoked += Child_RemoveHandled;
+			thumbnail.DoubleClick += Child_ColorizingInvoked;
 
             var originalIconImageBinding = new Binding(nameof(OriginalFolderIconBitmap)) {
                 Source = this
@@ -229,7 +229,7 @@ namespace App.Interop
         private void Child_ColorizingInvoked(ColorPickerView colorData)
         {
             this.OnColorizingInvoked(
-				colorData.ColorData.GetColor()
+				colorData.AssociatedColorData.AssignedColor
             );
         }
 
@@ -239,7 +239,7 @@ namespace App.Interop
         /// </summary>
         private void Child_RemoveHandled(ColorPickerView presetFolderColorThumbnail)
         {
-            this.AssociatedColorsCollection.Remove(presetFolderColorThumbnail.ColorData);
+            this.AssociatedColorsCollection.Remove(presetFolderColorThumbnail.AssociatedColorData);
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
+using App.Interop;
 using FolderColorPicker.Brushes;
 
 namespace FolderColorPicker.Controls
@@ -95,7 +96,7 @@ namespace FolderColorPicker.Controls
           // Transparent means no tint, so an unchanged copy is shown.
           if (blendedColor != Color.Transparent)
           {
-            _colorizedBitmap = originalBitmap.Blend(blendedColor);
+            _colorizedBitmap = BitmapTools.TintBitmap(originalBitmap, blendedColor);
           }
           else
           {
@@ -110,7 +111,7 @@ namespace FolderColorPicker.Controls
           Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
           {
             // At 96 dpi, one pixel maps to one device-independent unit.
-            var source = BitmapSource.Create(width, height, 96, 96, _colorizedBitmap.PixelFormat.ToPixelFormat(), null, data.Scan0, stride * height, stride);
+            var source = BitmapSource.Create(width, height, 96, 96, BitmapTools.ToMediaPixelFormat(_colorizedBitmap.PixelFormat), null, data.Scan0, stride * height, stride);
             DisplayImage.Source = source;
           }));
           _colorizedBitmap.UnlockBits(data);

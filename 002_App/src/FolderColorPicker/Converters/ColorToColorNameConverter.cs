@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Data;
+using App.Interop;
 using FolderColorPicker.Brushes;
 
 namespace FolderColorPicker.Converters
@@ -12,7 +13,7 @@ namespace FolderColorPicker.Converters
     /// One shared lookup serves every instance; it is public and static, so any code can replace
     /// it.
     /// </summary>
-    public static ColorNameLookup ColorNamer = new ColorNameLookup();
+    public static FolderColorPalette ColorNamer = new FolderColorPalette();
 
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {

@@ -2,6 +2,6 @@ namespace App
 {
     public interface IPopupHost
     {
-        Common.NotificationCenter.NotificationsPopupContainer PopupContainer { get; }
+        Common.NotificationCenter.NotificationPopupContainer PopupContainer { get; }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
+using App;
 
 namespace Common.NotificationCenter
 {
@@ -75,10 +76,10 @@ namespace Common.NotificationCenter
                         NotificationsContainer.Children.Add(element);
                         element.Opacity = 0;
 
-                        NotificationsContainer.BeginStoryboard(NotificationsContainer, true, HandoffBehavior.SnapshotAndReplace, null)
+                        NotificationsContainer.Create(NotificationsContainer, true, HandoffBehavior.SnapshotAndReplace, null)
                             .MarginTo(300, 0, 0, 0, 0, FillBehavior.Stop)
                             .Play(null);
-                        element.BeginStoryboard(element, true, HandoffBehavior.SnapshotAndReplace, null)
+                        element.Create(element, true, HandoffBehavior.SnapshotAndReplace, null)
                             .FadeIn(600, FillBehavior.HoldEnd)
                             .Play(null);
                     }
@@ -87,7 +88,7 @@ namespace Common.NotificationCenter
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Remove:
                     var removingElement = e.OldItems[0] as FrameworkElement;
 
-                    removingElement.BeginStoryboard(removingElement, true, HandoffBehavior.SnapshotAndReplace, null)
+                    removingElement.Create(removingElement, true, HandoffBehavior.SnapshotAndReplace, null)
                         .Delay(300, FillBehavior.HoldEnd)
                         .FadeTo(200, -1, 0.0, FillBehavior.HoldEnd)
                         .Completed(delegate

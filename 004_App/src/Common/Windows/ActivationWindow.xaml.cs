@@ -6,8 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using Common.UI.Animations;
-using Common.UI.Animations.Easing;
+using App;
 using Common.UI.Controls;
 using Common.UI.Helpers;
 using Common.ViewModels;
@@ -71,6 +70,7 @@ namespace Common.Windows
                 if (current == null || current.IsClosed)
                 {
                     current = new ActivationWindow();
+                    current.DataContext = new ActivationWindowViewModel(current);
                 }
 
                 return current;
@@ -269,14 +269,14 @@ namespace Common.Windows
                         // FillBehavior.Stop returns the properties to their original values when
                         // the animation ends. The completion handler below collapses the forms, so
                         // that snap-back is never visible.
-                        Storyboard sb2  = wnd.buttonsForm.CreateAnimationList(wnd)
+                        Storyboard sb2  = wnd.buttonsForm.Create(wnd)
                             .EasingRenderTranslationSlideTo(duration,-20,null, new CubicEase(), FillBehavior.Stop)
                             .EasingRenderTranslationSlideTo(duration, -20,null, new CubicEase(), FillBehavior.Stop)
                             .EasingFadeOut(duration, new CubicEase(), FillBehavior.Stop).Begin();
 
                         // The congratulation content is swapped in only when this fade-out
                         // completes, so the old and new panels never appear together.
-                        Storyboard sb = wnd.enterKeyForm.CreateAnimationList(wnd)
+                        Storyboard sb = wnd.enterKeyForm.Create(wnd)
                             .EasingRenderTranslationSlideTo(duration,-20,null, new CubicEase(), FillBehavior.Stop)
                             .EasingFadeOut(duration, new CubicEase(), FillBehavior.Stop)
                             .Begin(
@@ -298,12 +298,12 @@ namespace Common.Windows
                                             wnd.CongratulationText.FindOrAddRenderTransform<TranslateTransform>().X = 20;
                                             wnd.CongratulationButton.FindOrAddRenderTransform<TranslateTransform>().X = 20;
 
-                                            wnd.CongratulationText.CreateAnimationList( wnd)
+                                            wnd.CongratulationText.Create( wnd)
                                                .EasingRenderTranslationSlideTo(duration,0,null, new CubicEase(), FillBehavior.Stop)
                                                 .EasingFadeIn(duration, new CubicEase(), FillBehavior.Stop)
                                                 .Begin();
 
-                                            wnd.CongratulationButton.CreateAnimationList(wnd)
+                                            wnd.CongratulationButton.Create(wnd)
                                                 .EasingRenderTranslationSlideTo(duration, 0,null, new CubicEase(), FillBehavior.Stop)
                                                 .EasingFadeIn(duration, new CubicEase(), FillBehavior.Stop)
                                                 .Begin();

@@ -39,6 +39,7 @@ namespace Common.Windows
         private void OpenActivation_Click(object sender, RoutedEventArgs e)
         {
             Hide();
+            ActivationWindow.Current.Show();
         }
     }
 }

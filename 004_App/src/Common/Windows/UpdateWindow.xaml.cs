@@ -4,11 +4,9 @@ using System;
 using System.Windows;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using Common.UI.Animations;
-using Common.UI.Animations.Easing;
+using App;
 using Common.UI.Commands;
 using Common.UI.Controls;
-using Common.UI.ViewModels;
 using Common.ViewModels;
 
 using Microsoft.Win32;
@@ -173,7 +171,7 @@ namespace Common.Windows
         private static void IncreaseWindowHeightAnimation(double height)
         {
 
-            Current.mainGrid.CreateAnimationList(Current)
+            Current.mainGrid.Create(Current)
                 .EasingSizeSlideTo(500, 336, height, new CubicEase(), FillBehavior.HoldEnd).Begin();
         }
 

@@ -9,6 +9,10 @@ using GoogleAnalytics.MeasurementProtocol.Measurements;
 using Microsoft.Win32;
 using Xunit;
 
+// The analytics tests point the process-wide default web proxy at a listener, which the WCF
+// client in the host tests would also use, so test classes do not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace App.Tests
 {
     public class AnalyticsTests

@@ -47,10 +47,7 @@ namespace App
 		/// </summary>
 		public StoryboardAction FadeTo(int milliseconds, double from, double to, FillBehavior fillBehavior)
 		{
-			var animation = new DoubleAnimation(to, Span(milliseconds), fillBehavior);
-			if (from >= 0)
-				animation.From = from;
-			return Step(animation, _element, UIElement.OpacityProperty, to);
+			return Fade(milliseconds, from, to, null, fillBehavior);
 		}
 
 		public StoryboardAction Delay(int milliseconds, FillBehavior fillBehavior)
@@ -74,12 +71,12 @@ namespace App
 
 		public StoryboardAction EasingFadeIn(int milliseconds, IEasingFunction easing, FillBehavior fillBehavior)
 		{
-			return Step(new DoubleAnimation(1.0, Span(milliseconds), fillBehavior) { EasingFunction = easing }, _element, UIElement.OpacityProperty, 1.0);
+			return Fade(milliseconds, -1, 1.0, easing, fillBehavior);
 		}
 
 		public StoryboardAction EasingFadeOut(int milliseconds, IEasingFunction easing, FillBehavior fillBehavior)
 		{
-			return Step(new DoubleAnimation(0.0, Span(milliseconds), fillBehavior) { EasingFunction = easing }, _element, UIElement.OpacityProperty, 0.0);
+			return Fade(milliseconds, -1, 0.0, easing, fillBehavior);
 		}
 
 		/// <summary>
@@ -116,6 +113,14 @@ namespace App
 		public Storyboard Begin(EventHandler completed = null)
 		{
 			return BeginOnTargetParallel(completed);
+		}
+
+		private StoryboardAction Fade(int milliseconds, double from, double to, IEasingFunction easing, FillBehavior fillBehavior)
+		{
+			var animation = new DoubleAnimation(to, Span(milliseconds), fillBehavior) { EasingFunction = easing };
+			if (from >= 0)
+				animation.From = from;
+			return Step(animation, _element, UIElement.OpacityProperty, to);
 		}
 
 		private StoryboardAction Step(AnimationTimeline animation, DependencyObject target, DependencyProperty property, object value)

@@ -15,8 +15,8 @@ namespace App.Collections
 		Hidden = 128,
 		Archive = 256,
 		ReadWrite = 3,
-		ReadWriteAppend = 11,
-		ReadShareLock = 43,
+		ReadWriteAppend = 19,
+		ReadShareLock = 97,
 		SystemAccess = 171,
 		/// <summary>
 		/// 127 combines Read through Lock and leaves out Hidden and Archive.

@@ -6,7 +6,7 @@ namespace App.Collections
     /// <summary>
     /// File header record.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    [StructLayout(LayoutKind.Sequential)]
     [Metadata("Doe, Jordan")]
     public struct FileHeader
     {

@@ -11,6 +11,6 @@ namespace App.Collections
 		Align16 = 0x0010,
 		Align32 = 0x0020,
 		Align64 = 0x0040,
-		AllAlignments = 0x1C00
+		AllAlignments = 0x0070
 	}
 }

@@ -148,4 +148,24 @@ namespace App.Tests
             }
         }
     }
+
+    public class NativeRecordAndFlagTests
+    {
+        [Fact]
+        public void CombinedFlags_HoldExactlyTheirNamedMembers()
+        {
+            Assert.Equal(AccessFlags.Read | AccessFlags.Write | AccessFlags.Append, AccessFlags.ReadWriteAppend);
+            Assert.Equal(AccessFlags.Read | AccessFlags.Share | AccessFlags.Lock, AccessFlags.ReadShareLock);
+            Type layout = typeof(AccessFlags).Assembly.GetType("App.Collections.LayoutFlags");
+            Assert.Equal(Enum.Parse(layout, "Align16, Align32, Align64"), Enum.Parse(layout, "AllAlignments"));
+        }
+
+        [Fact]
+        public void FileHeader_PutsHandlesAtNativeIconInfoOffsets()
+        {
+            // BOOL and two DWORDs, then the two handles, each aligned to its own size.
+            Assert.Equal(IntPtr.Size == 8 ? 16 : 12, (int)Marshal.OffsetOf(typeof(FileHeader), "StartOffset"));
+            Assert.Equal(IntPtr.Size == 8 ? 32 : 20, Marshal.SizeOf(typeof(FileHeader)));
+        }
+    }
 }

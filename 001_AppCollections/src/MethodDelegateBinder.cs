@@ -112,7 +112,7 @@ namespace App.Collections
 						// call.
 						ilGen_.Emit(fieldInfo_.IsFamilyOrAssembly ? OpCodes.Callvirt : OpCodes.Call, methodInfo_);
 						ilGen_.Emit(OpCodes.Ret);
-						delegate_ = callmethodInfo_.CreateDelegate(type_);
+						delegate_ = callmethodInfo_.CreateDelegate(fieldInfo_.FieldType);
 					}
 					// Null target because the fields are static.
 					fieldInfo_.SetValue((object)null, (object)delegate_);

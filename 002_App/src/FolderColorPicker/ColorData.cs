@@ -44,7 +44,7 @@ namespace FolderColorPicker
             }
             System.Drawing.Color color1 = c1.AssignedColor;
             System.Drawing.Color color2 = c2.AssignedColor;
-            return ColorGreenReader.Invoke(ref color1) == ColorGreenReader.Invoke(ref color2) && InstanceHolder092.Invoke(ref color1) == InstanceHolder092.Invoke(ref color2) && SingletonHolder682.Invoke(ref color1) == SingletonHolder682.Invoke(ref color2);
+            return ColorRedReader.Invoke(ref color1) == ColorRedReader.Invoke(ref color2) && InstanceHolder092.Invoke(ref color1) == InstanceHolder092.Invoke(ref color2) && SingletonHolder682.Invoke(ref color1) == SingletonHolder682.Invoke(ref color2);
         }
         private string name;
         private System.Drawing.Color assignedColor = InstanceHolder019.Invoke();

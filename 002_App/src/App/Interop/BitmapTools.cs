@@ -107,7 +107,7 @@ namespace App.Interop
             // The weights sum to 0.99, so white gives 0.99 and never quite reaches full colour.
             // With 255 that is 252.45, truncated to 252.
             var luminance = (0.21 * red + 0.71 * green + 0.07 * blue) / 255.0;
-            red = (byte)(luminance * ColorGreenReader.Invoke(ref color));
+            red = (byte)(luminance * ColorRedReader.Invoke(ref color));
             green = (byte)(luminance * InstanceHolder092.Invoke(ref color));
             blue = (byte)(luminance * SingletonHolder682.Invoke(ref color));
         }
@@ -326,18 +326,18 @@ namespace App.Interop
                         // Ldarg_S.
                         if (argumentCount > 4)
                             for (int i = 4; i < argumentCount; i++)
-                                ilgen.Emit(OpCodes.Ldarg_S, i);
+                                ilgen.Emit(OpCodes.Ldarg_S, (byte)i);
 
                         // The field's access flags, not the method, decide between Callvirt and
                         // Call.
                         ilgen.Emit(field.IsFamilyOrAssembly ? OpCodes.Callvirt : OpCodes.Call, method);
                         ilgen.Emit(OpCodes.Ret);
 
-                        boundDelegate = dynamicMethod.CreateDelegate(targetType);
+                        boundDelegate = dynamicMethod.CreateDelegate(field.FieldType);
                     }
 
-                    // A field whose delegate type does not fit the method throws here and is
-                    // silently left unset.
+                    // A field whose delegate type does not fit the method throws and is silently
+                    // left unset.
                     field.SetValue(null, boundDelegate);
                 }
                 catch (Exception) { }

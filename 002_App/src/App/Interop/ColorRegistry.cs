@@ -49,7 +49,7 @@ namespace App.Interop
         /// saved file round-trips to the same values.
         /// </summary>
         private string ColorToString(System.Drawing.Color color) {
-            return string.Format(ResourceStrings.ReadString(762), ColorGreenReader.Invoke(ref color), InstanceHolder092.Invoke(ref color), SingletonHolder682.Invoke(ref color));
+            return string.Format(ResourceStrings.ReadString(762), ColorRedReader.Invoke(ref color), InstanceHolder092.Invoke(ref color), SingletonHolder682.Invoke(ref color));
         }
         /// <summary>
         /// Entries are appended to what is already in the registry, so loading twice duplicates

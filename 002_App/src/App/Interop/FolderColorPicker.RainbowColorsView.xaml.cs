@@ -113,16 +113,16 @@ namespace App.Interop
 		
         /// <summary>
         /// Subscribes to the new list and rebuilds every thumbnail from it. When the new value is
-        /// null the panel is not cleared, so the existing thumbnails remain.
+        /// null the panel is left empty.
         /// </summary>
         private void UpdateColorsCollection(
 			ColorRegistry oldCollection,
 			ColorRegistry newCollection
 		)
         {
+			colorsPanel.Children.Clear();
 			if (newCollection != null) {
 				newCollection.CollectionChanged += ColorsCollection_CollectionChanged;
-				colorsPanel.Children.Clear();
 
 				foreach (var colorData in newCollection) {
 					colorsPanel.Children.Add(

@@ -74,7 +74,7 @@ namespace App.Interop
         public static void CallVirtual(Bitmap bitmap, BitmapData data) { bitmap.UnlockBits(data); }
     }
 
-    static class ColorGreenReader
+    static class ColorRedReader
     {
         public static byte Invoke(ref Color color) { return color.R; }
     }

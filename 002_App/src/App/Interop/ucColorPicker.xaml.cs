@@ -57,11 +57,9 @@ namespace App.Interop
         private void SelectedHsvColorChanged(HsvColor oldHsvColor, HsvColor newHsvColor)
         {
             //Update color selection point
-            int pickerSize = 125;
-            int paletteMargin = 125;
-            // The marker maths uses a fixed 125-pixel size, while the wheel is drawn from
-            // ActualWidth, so the marker only lines up with the wheel when the control is 125
-            // wide.
+            int pickerSize = (int)ActualWidth;
+            int paletteMargin = (int)ActualWidth;
+            // The wheel is drawn ActualWidth square, so the marker uses the same size.
             double centerRadius = ColorHelper.GetRadius(pickerSize / 2, paletteMargin / 2);
 
             //Calculate new selector marker position based on hue and saturation values
@@ -77,10 +75,11 @@ namespace App.Interop
             double PaletteColorSelectorMargin = newHsvColor.Value;
             // The 5x5 hue marker is shifted by 2 so that it is centred on the point.
             HueCursorGrid.Margin = new Thickness(deltaX - 2, deltaY - 2, 0, 0);
-            // Brightness runs from 20 to 100 and maps onto a 125-pixel slider, so the offset is (V
-            // - 20) / 80 * 125. For example, V = 60 gives 62.5. One extra pixel is added below 100
-            // so the 2-pixel marker stays inside the slider at the top end.
-            LumCursorGrid.Margin = new Thickness(((PaletteColorSelectorMargin - 20) / 80) * 125 + (PaletteColorSelectorMargin < 100 ? 1 : 0), 0, 0, 0);
+            // Brightness runs from 20 to 100 and maps onto the slider, which is ActualWidth wide, so
+            // the offset is (V - 20) / 80 * ActualWidth. For example, V = 60 on a 125-pixel slider
+            // gives 62.5. One extra pixel is added below 100 so the 2-pixel marker stays inside the
+            // slider at the top end.
+            LumCursorGrid.Margin = new Thickness(((PaletteColorSelectorMargin - 20) / 80) * ActualWidth + (PaletteColorSelectorMargin < 100 ? 1 : 0), 0, 0, 0);
         }
 
         /// <summary>
@@ -132,8 +131,11 @@ namespace App.Interop
 
             //draw border around color wheel
             bmpGraphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            bmpGraphics.DrawEllipse(new System.Drawing.Pen(System.Drawing.Color.Wheat, 3f), .75F, .75F,
+            var borderPen = new System.Drawing.Pen(System.Drawing.Color.Wheat, 3f);
+            bmpGraphics.DrawEllipse(borderPen, .75F, .75F,
                 (float)((r * 2) - 1.5), (float)((r * 2) - 1.5)); //-1.5 is a correction factor for lines            
+            borderPen.Dispose();
+            bmpGraphics.Dispose();
 
 
             var IPBitmap = PalletteColorBitmap.LockBits(new System.Drawing.Rectangle(0, 0, Z, S),
@@ -158,6 +160,7 @@ namespace App.Interop
 
             int ySize = 20;
             //Def dst source
+            PalletteColorBitmap?.Dispose();
             PalletteColorBitmap = new Bitmap(xSize, ySize, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
             //Draw into the bitmap
@@ -202,6 +205,7 @@ namespace App.Interop
             encoder.Frames.Add(BitmapFrame.Create(bmp));
 
             LumPaletteImage.Source = encoder.Frames[0];
+            bmpGraphics.Dispose();
         }
 
         private void ucColorPicker_Loaded(object sender, RoutedEventArgs e)
@@ -246,9 +250,8 @@ namespace App.Interop
         private void SelectColorOnColorPalette(System.Windows.Point selectedCoordinate)
         {
             int pickerSize = (int)ActualWidth;
-            int paletteMargin = (int)ActualHeight;
-            // Unlike SelectedHsvColorChanged, this uses the live control size. The height is used
-            // for the vertical centre, even though the wheel is drawn from the width only.
+            int paletteMargin = (int)ActualWidth;
+            // The wheel is drawn ActualWidth square, so its centre is half the width on both axes.
             int centerRadius = ColorHelper.GetRadius(pickerSize / 2, paletteMargin / 2);
 
             //Get point coordinates relative to center

@@ -144,6 +144,7 @@ namespace App {
             // Hashes UTF-16 little-endian bytes, so the result differs from hashing UTF-8 text. A
             // null input throws.
             byte[] data = md5.ComputeHash(System.Text.Encoding.Unicode.GetBytes(uriInput));
+            md5.Dispose();
 
             // BitConverter gives dash-separated uppercase pairs. Removing the dashes leaves 32 hex
             // characters.

@@ -81,6 +81,7 @@ namespace App
 		{
             var parallel = new ParallelTimeline();
             parallel.Duration = duration;
+            parallel.FillBehavior = fillBehavior;
 
             Add(parallel);
 
@@ -161,6 +162,7 @@ namespace App
 				}
 
 				combined.AddRange(animations[pass]);
+				duration = TimelineHelper.GetDuration(combined);
 			}
 
 			return combined;

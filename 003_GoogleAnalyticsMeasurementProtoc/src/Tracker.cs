@@ -26,7 +26,8 @@ namespace GoogleAnalytics.MeasurementProtocol
             Logger.Log("Clean called");
             try
             {
-                _measurements.Clear();
+                lock (_measurements)
+                    _measurements.Clear();
             }
             catch
             {
@@ -54,11 +55,8 @@ namespace GoogleAnalytics.MeasurementProtocol
             catch (Exception ex)
             {
                 Logger.Log(string.Format("Failed to send track \n {0}",ex.Message));
-                return false;
-            }
-            finally
-            {
                 Clean();
+                return false;
             }
         }
 

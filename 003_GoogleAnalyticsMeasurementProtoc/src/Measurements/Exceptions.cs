@@ -20,9 +20,8 @@ namespace GoogleAnalytics.MeasurementProtocol.Measurements
 
         public override string ToString()
         {
-            // Description goes in unencoded, so "&" or "=" in it would split or corrupt
-            // parameters.
-            return new StringBuilder(string.Format("&{0}&exd={1}&exf={2}",base.ToString(),Description,IsFatal?"1":"0")).ToString();
+            // Description is URL-encoded, so "&" or "=" in it cannot split or corrupt parameters.
+            return new StringBuilder(string.Format("&{0}&exd={1}&exf={2}",base.ToString(),System.Net.WebUtility.UrlEncode(Description),IsFatal?"1":"0")).ToString();
         }
     }
 }

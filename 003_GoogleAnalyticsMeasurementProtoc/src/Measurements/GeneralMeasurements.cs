@@ -41,8 +41,7 @@ namespace GoogleAnalytics.MeasurementProtocol.Measurements
                 throw new ArgumentException("accountID must be in the format UA-XXXX-Y.");
             }
             ProtocolVersion = protocol;
-            // The culture is captured here, but ToString reads the current culture again at send
-            // time.
+            // The culture is captured here and reported at send time.
             CultureInfo = CultureInfo.CurrentCulture;
             // Empty when the key or value is missing, or on any exception, which leaves "cid="
             // empty.
@@ -56,7 +55,7 @@ namespace GoogleAnalytics.MeasurementProtocol.Measurements
             StringBuilder builder = new StringBuilder(string.Format("{0}v={1}&tid={2}&cid={3}", BaseUri, ProtocolVersion, TrackingId,UserId ));
             if (CultureInfo != null)
             {
-                builder.Append(string.Format("&ul={0}", CultureInfo.CurrentCulture.Name));
+                builder.Append(string.Format("&ul={0}", CultureInfo.Name));
             }
             return builder.ToString();
         }
@@ -67,7 +66,7 @@ namespace GoogleAnalytics.MeasurementProtocol.Measurements
             try
             {
                 // Opened read-only under HKLM; the value name is "InstallKey".
-                var key = RegistryHelper.SafeOpenSubKey(Microsoft.Win32.Registry.LocalMachine, InstallKeyPath, false);
+                using (var key = RegistryHelper.SafeOpenSubKey(Microsoft.Win32.Registry.LocalMachine, InstallKeyPath, false))
                 if (key != null)
                     return
                         Convert.ToString(RegistryHelper.SafeGetValue(key, "InstallKey", null, Microsoft.Win32.RegistryValueOptions.None));
